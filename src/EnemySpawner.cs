@@ -41,6 +41,7 @@ public class EnemySpawner : MonoBehaviour
     public static void SetCounts(int _attackerCount)
     {
         attackerCount = _attackerCount;
+        OnFinishSpawningType();
     }
 
    

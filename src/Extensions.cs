@@ -79,7 +79,7 @@ public static class Extensions
 
         // path must be an existing directory. Any BackgroundSlice.png already in it is
         // overwritten.
-        File.WriteAllBytes(path + "\\BackgroundSlice.png", pngData);
+        File.WriteAllBytes(Path.Combine(path, "BackgroundSlice.png"), pngData);
     }
 
     public static float Clamp(this float f, float min, float max){
