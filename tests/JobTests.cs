@@ -77,6 +77,8 @@ public class JobTests
         AudioSource sound = GameObject.Find("Sound Enemy Explosion").GetComponent<AudioSource>();
         Assert.True(sound.isPlaying);
         Assert.Equal(where, sound.transform.position);
+        SoundManager.PlaySoundAt("Missing", where, false);
+        Assert.Null(GameObject.Find("Sound Missing"));
         Play.Hold(0.1f);
         Assert.Equal(0, EnemyManager.GetEnemyCount());
         Assert.NotEqual(rest, Scenes.cameraTransform.localPosition);
