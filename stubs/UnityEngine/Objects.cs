@@ -97,6 +97,7 @@ namespace UnityEngine
 
         internal GameObject Copy(Transform parent, Dictionary<Object, Object> copies)
         {
+            // The copied root stays inactive until Instantiate has remapped the fields, so Awake sees them.
             var copy = new GameObject(name) { layer = layer, activeSelf = parent != null && activeSelf };
             copies[this] = copy;
             copies[transform] = copy.transform;
