@@ -24,11 +24,10 @@ namespace UnityEngine
     /// <summary>Aligned with the world axes whatever the object's rotation and scale.</summary>
     public class BoxCollider : Component
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
-        internal Vector3 min => transform.TransformPoint(center) - size / 2;
-        internal Vector3 max => transform.TransformPoint(center) + size / 2;
+        internal Vector3 min => transform.position - size / 2;
+        internal Vector3 max => transform.position + size / 2;
     }
 
     public static class Physics
