@@ -68,8 +68,8 @@ public class Leg : MonoBehaviour
         //  Identify that we want to take a step
         if (stepMagnitude > stepDistanceThreshold)
         {
-            // Tells LegsManager this leg wants to step. It stays true until a step is actually
-            // taken.
+            // Tells LegsManager this leg wants to step. It stays true until a step is taken or the
+            // target comes back within the threshold.
             stepDesire = true;
 
             if (canStep)
@@ -90,6 +90,12 @@ public class Leg : MonoBehaviour
                 
             }
             
+        }
+        else
+        {
+            // A grant that arrives once the step is no longer wanted is dropped.
+            stepDesire = false;
+            canStep = false;
         }
 
         // On ground the foot follows the step arc and holds at the target once progress reaches 1.
@@ -192,7 +198,7 @@ public class Leg : MonoBehaviour
 
         Gizmos.DrawLine(transform.position, GetRaycastOrigin());
 
-        Gizmos.DrawLine(GetRaycastOrigin(), GetRaycastOrigin() - Vector3.up * raycastLength);
+        Gizmos.DrawLine(GetRaycastOrigin(), GetRaycastOrigin() - transform.up * raycastLength);
 
         
         // From here positions are in leg space, so foot.localPosition only lands right if foot is

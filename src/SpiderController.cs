@@ -145,7 +145,7 @@ public class SpiderController : MonoBehaviour
     {
         Gizmos.matrix = transform.localToWorldMatrix;
         Gizmos.color = Color.cyan;
-        Gizmos.DrawWireCube(groundCheckOffset, groundCheckDimensions);
+        Gizmos.DrawWireCube(groundCheckOffset, groundCheckDimensions * 2);
     }
 
     
