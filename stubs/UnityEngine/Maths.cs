@@ -130,7 +130,6 @@ namespace UnityEngine
     /// <summary>Only Gizmos reads it, and the stand-in's Gizmos draw nothing.</summary>
     public struct Matrix4x4
     {
-        internal Num.Matrix4x4 value;
     }
 
     public struct Plane

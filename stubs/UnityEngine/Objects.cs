@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Num = System.Numerics;
 
 namespace UnityEngine
 {
@@ -257,11 +256,7 @@ namespace UnityEngine
         /// <summary>Turns by Euler angles about the local axes.</summary>
         public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 
-        public Matrix4x4 localToWorldMatrix => new Matrix4x4
-        {
-            value = Num.Matrix4x4.CreateScale(localScale.ToNumerics()) * Num.Matrix4x4.CreateFromQuaternion(localRotation.ToNumerics())
-                * Num.Matrix4x4.CreateTranslation(localPosition.ToNumerics()) * (parent?.localToWorldMatrix.value ?? Num.Matrix4x4.Identity)
-        };
+        public Matrix4x4 localToWorldMatrix => new Matrix4x4();
     }
 
     /// <summary>The transform of a UI object.</summary>
