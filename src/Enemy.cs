@@ -36,7 +36,7 @@ public class Enemy : MonoBehaviour
         ResourceSpawner.SpawnRandomResource(transform.position);
         // Each max value is truncated on its own, then 100 per wave is added, e.g. 100 health, 50
         // shield on wave 3 gives 450.
-        ScoreManager.AddScore((int)enemyHealth.maxHealth + (int)enemyHealth.maxShield + (WaveManager.GetCurerntWave() * 100));
+        ScoreManager.AddScore((int)enemyHealth.maxHealth + (int)enemyHealth.maxShield + (WaveManager.GetCurrentWave() * 100));
         EnemyManager.RemoveEnemy(this);
         CameraEffects.BeginKillEffect();
         EffectsManager.SpawnExplosion(transform.position);

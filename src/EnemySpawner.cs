@@ -46,7 +46,7 @@ public class EnemySpawner : MonoBehaviour
 
    
 
-    public static bool SpawnedAllEnemied()
+    public static bool SpawnedAllEnemies()
     {
         return finishedSpawning;
     }

@@ -21,7 +21,7 @@ public class WaveManager : MonoBehaviour
     private float waveIntermissionDuration = 5;
 
     #region Encapsulated methods
-    public static int GetCurerntWave(){
+    public static int GetCurrentWave(){
         return instance.currentWave;
     }
 
@@ -54,7 +54,7 @@ public class WaveManager : MonoBehaviour
     /// A wave only counts as finished once spawning has run out and no enemies remain.
     /// </summary>
     public static bool FinishedWave(){
-        return EnemySpawner.SpawnedAllEnemied() && EnemyManager.AllEnemiesDead();
+        return EnemySpawner.SpawnedAllEnemies() && EnemyManager.AllEnemiesDead();
     }
 
     private static void StartWave()

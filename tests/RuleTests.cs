@@ -51,7 +51,7 @@ public class RuleTests
         Assert.Equal(2, EnemyManager.GetEnemyCount());
         Play.Hold(3);
         Assert.Equal(3, EnemyManager.GetEnemyCount());
-        Assert.False(EnemySpawner.SpawnedAllEnemied());
+        Assert.False(EnemySpawner.SpawnedAllEnemies());
         Play.Hold(0.1f, KeyCode.Space);
         Assert.Equal(4, EnemyManager.GetEnemyCount());
     }
