@@ -97,9 +97,9 @@ public class EnemySpawner : MonoBehaviour
         // Create an Enemy and spawn it at a random location
         Vector3 randomSpawnPosition = GetRandomSpawnPosition();
 
-        GameObject instance = Instantiate(EnemyManager.GetRandomEnemyPrefab(), randomSpawnPosition, Quaternion.identity);
+        GameObject enemy = Instantiate(EnemyManager.GetRandomEnemyPrefab(), randomSpawnPosition, Quaternion.identity);
 
-        instance.transform.SetParent(null);
+        enemy.transform.SetParent(null);
     }
 
     private static Vector3 GetRandomSpawnPosition()

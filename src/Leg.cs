@@ -103,10 +103,10 @@ public class Leg : MonoBehaviour
         if (CheckStep())
         {
 
-            // time since the step started
-            float lastStepTimeElapsed = Mathf.Clamp(Time.time - lastStepTime, 0, stepAnimationDuration) / stepAnimationDuration;
+            // share of the step animation that has passed, 0 to 1
+            float stepProgress = Mathf.Clamp(Time.time - lastStepTime, 0, stepAnimationDuration) / stepAnimationDuration;
 
-            foot.position = InterpolateStep(lastStepPosition, currentStepPosition, lastStepTimeElapsed);
+            foot.position = InterpolateStep(lastStepPosition, currentStepPosition, stepProgress);
 
         }
         else{

@@ -68,14 +68,14 @@ public class SpiderController : MonoBehaviour
     {
         
 
-        // Normalize the direction vector
-        Vector3 normalizedDirection = new Vector3(direction.x, 0, direction.y).normalized * speed * (direction.magnitude < 0.2f ? 0 : 1);
+        // The normalized direction times speed; input under 0.2 counts as none
+        Vector3 moveVelocity = new Vector3(direction.x, 0, direction.y).normalized * speed * (direction.magnitude < 0.2f ? 0 : 1);
 
         // Calculate the velocity
         Vector3 localVelocity = transform.InverseTransformVector(rb.velocity);
 
         // Replaces the local X and Z velocity but keeps local Y, so gravity and jumps carry on.
-        localVelocity = new Vector3(normalizedDirection.x, localVelocity.y, normalizedDirection.z);
+        localVelocity = new Vector3(moveVelocity.x, localVelocity.y, moveVelocity.z);
 
         rb.velocity = transform.TransformVector(localVelocity);
 
