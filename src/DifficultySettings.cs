@@ -20,7 +20,7 @@ public class DifficultySettings : ScriptableObject
     /// e.g. 4 to 9 at 0.5 gives 6.
     /// </summary>
     public void Lerp(DifficultySettings a, DifficultySettings b, float t){
-        attackerCount = Mathf.RoundToInt(Mathf.Lerp((float)a.attackerCount, b.attackerCount, t));
+        attackerCount = Mathf.RoundToInt(Mathf.Lerp(a.attackerCount, b.attackerCount, t));
         attackerHealth = Mathf.Lerp(a.attackerHealth, b.attackerHealth, t);
         attackerShield = Mathf.Lerp(a.attackerShield, b.attackerShield, t);
         attackerDamage = Mathf.Lerp(a.attackerDamage, b.attackerDamage, t);

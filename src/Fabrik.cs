@@ -90,8 +90,7 @@ public class Fabrik
             Vector3 attractorRelativeToPlane = attractorPlane.ClosestPointOnPlane(attractorPosition);
             Vector3 positionRelativeToPlane = attractorPlane.ClosestPointOnPlane(points[i]);
             float angle = Vector3.SignedAngle(positionRelativeToPlane - points[i - 1], attractorRelativeToPlane - points[i - 1], attractorPlane.normal);
-            var rotatedPos = Quaternion.AngleAxis(angle, attractorPlane.normal) * (points[i] - points[i - 1]) + points[i - 1];
-            points[i] = rotatedPos;
+            points[i] = Quaternion.AngleAxis(angle, attractorPlane.normal) * (points[i] - points[i - 1]) + points[i - 1];
         }
 
     }

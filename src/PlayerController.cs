@@ -22,7 +22,7 @@ public class PlayerController : SpiderController
     void UpdateSpeed(){
         // Lerp clamps t, so tether counts above maxTethers hold at minSpeed. For example, 5 of 10
         // tethers gives the midpoint speed.
-        float t = (float)TetherManager.GetCount() / (float)maxTethers;
+        float t = (float)TetherManager.GetCount() / maxTethers;
 
         Debug.Log("Percent " + t);
 

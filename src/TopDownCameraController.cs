@@ -9,6 +9,6 @@ public class TopDownCameraController : MonoBehaviour
     void Update()
     {
         // Matches the player's position exactly, with no offset or smoothing.
-        transform.position = new Vector3(player.position.x, player.position.y, player.position.z);
+        transform.position = player.position;
     }
 }

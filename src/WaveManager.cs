@@ -94,6 +94,6 @@ public class WaveManager : MonoBehaviour
     {
         // Wave × 0.1, so wave 10 reaches the wave-10 settings and later waves stay there. In the
         // editor this writes into the asset itself.
-        instance.currentDifficultySettings.Lerp(instance.wave0DifficultySettings, instance.wave10DifficultySettings, (float)instance.currentWave * 0.1f);
+        instance.currentDifficultySettings.Lerp(instance.wave0DifficultySettings, instance.wave10DifficultySettings, instance.currentWave * 0.1f);
     }
 }
