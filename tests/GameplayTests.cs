@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job, through the game that Scenes builds.</summary>
-public class JobTests
+/// <summary>One test for each part of the game, played through the scenes that Scenes builds.</summary>
+public class GameplayTests
 {
     [Fact]
     public void MenuClosesTheControlsAndStartsTheGame()
